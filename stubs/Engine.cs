@@ -85,8 +85,8 @@ namespace UnityEngine
             Time.deltaTime = dt * Time.timeScale;
             Each("Update");
             foreach (var r in routines.ToList())
-                if (routines.Contains(r) && r.at <= now) Step(r);
-            foreach (var t in timers.Where(t => t.at <= now).OrderBy(t => t.at).ToList())
+                if (routines.Contains(r) && r.at <= now + 1e-6) Step(r);
+            foreach (var t in timers.Where(t => t.at <= now + 1e-6).OrderBy(t => t.at).ToList())
                 if (timers.Remove(t) && t.owner.inScene) t.act();
             GUI.labels.Clear();
             Each("OnGUI");
@@ -178,7 +178,7 @@ namespace UnityEngine
             {
                 for (var t = pair.Key.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                     foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if ((f.IsPublic || t.Assembly == typeof(Engine).Assembly) && !f.IsNotSerialized)
+                        if ((f.IsPublic || t.Assembly == typeof(Engine).Assembly) && !f.IsDefined(typeof(NonSerializedAttribute)))
                             f.SetValue(pair.Value, Map(f.GetValue(pair.Key), map));
                 if (pair.Key is Behaviour b) ((Behaviour)pair.Value).enabled = b.enabled;
             }
