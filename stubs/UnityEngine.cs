@@ -24,8 +24,6 @@ namespace UnityEngine
             var g = obj as GameObject ?? (obj as Component)?.gameObject;
             Engine.Later(t, g, () => Engine.Remove(g));
         }
-
-        public override string ToString() => name;
     }
 
     public class GameObject : Object
@@ -218,7 +216,7 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public Quaternion rotation = new Quaternion(0, 0, 0, 1);
-        public float mass = 1f;
+        internal float mass = 1f;
         bool kinematic;
 
         public bool isKinematic
@@ -280,7 +278,7 @@ namespace UnityEngine
         internal static int temporaries;
         public int width, height;
 
-        public RenderTexture(int width, int height) { this.width = width; this.height = height; }
+        internal RenderTexture(int width, int height) { this.width = width; this.height = height; }
 
         public static RenderTexture GetTemporary(int width, int height)
         {
@@ -321,8 +319,7 @@ namespace UnityEngine
 
     public struct Rect
     {
-        public float x, y, width, height;
-        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+        public Rect(float x, float y, float width, float height) { }
     }
 
     public class GUIStyleState { public Color textColor; }

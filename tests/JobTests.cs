@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -95,7 +96,9 @@ public class JobTests
         Assert.True(Said("pushed"));
         Do("wait 15.2");
         Assert.DoesNotContain(first, Engine.Objects);
-        Assert.Matches("(Clock|Star|Bomb)\\(Clone\\) made", output.ToString());
+        var made = Regex.Matches(output.ToString(), "(\\w+)\\(Clone\\) made").Select(m => m.Groups[1].Value).ToList();
+        Assert.All(made.Take(10), name => Assert.StartsWith("Item", name));
+        Assert.Contains(made[10], new[] { "Clock", "Star", "Bomb" });
     }
 
     [Fact]
