@@ -20,6 +20,7 @@ namespace UnityEngine
         static readonly List<(double at, GameObject owner, Action act)> timers = new List<(double, GameObject, Action)>();
         static double now, fixedNow;
         static bool quiet;
+        const double Tolerance = 1e-6;
 
         class Routine { public MonoBehaviour owner; public IEnumerator it; public double at; }
 
@@ -75,7 +76,7 @@ namespace UnityEngine
             Time.unscaledDeltaTime = dt;
             StartPass();
             double end = now + dt * Time.timeScale;
-            while (fixedNow + Time.fixedDeltaTime <= end + 1e-6)
+            while (fixedNow + Time.fixedDeltaTime <= end + Tolerance)
             {
                 fixedNow += Time.fixedDeltaTime;
                 Time.deltaTime = Time.fixedDeltaTime;
@@ -85,8 +86,8 @@ namespace UnityEngine
             Time.deltaTime = dt * Time.timeScale;
             Each("Update");
             foreach (var r in routines.ToList())
-                if (routines.Contains(r) && r.at <= now + 1e-6) Step(r);
-            foreach (var t in timers.Where(t => t.at <= now + 1e-6).OrderBy(t => t.at).ToList())
+                if (routines.Contains(r) && r.at <= now + Tolerance) Step(r);
+            foreach (var t in timers.Where(t => t.at <= now + Tolerance).OrderBy(t => t.at).ToList())
                 if (timers.Remove(t) && t.owner.inScene) t.act();
             GUI.labels.Clear();
             Each("OnGUI");

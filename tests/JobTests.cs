@@ -28,6 +28,7 @@ public class JobTests
     static GameObject Find(string name) => Engine.Find(name);
     static bool Shown(string name) => Find(name).activeInHierarchy;
     static string Text(string name) => Find(name).GetComponent<Text>().text;
+    static bool Muted(string name) => Find(name).GetComponent<AudioSource>().mute;
     static float ScaleY => Find("Tool").transform.localScale.y;
     static SpawnController Spawn => Engine.Find<SpawnController>();
     bool Said(string text) => output.ToString().Contains(text);
@@ -51,7 +52,7 @@ public class JobTests
     {
         Restart(("Money", 25), ("Audio", 1), ("MusicGenre", 2), ("b_qar2", 7), ("ToolInGame", 3));
         Assert.Equal(": 25", Text("MoneyText"));
-        Assert.True(Find("MusicSource").GetComponent<AudioSource>().mute && Find("SoundSource").GetComponent<AudioSource>().mute);
+        Assert.True(Muted("MusicSource") && Muted("SoundSource"));
         Assert.Equal("SoundOff", Find("AudioIcon").GetComponent<Image>().sprite.name);
         Assert.Equal("COUNTRY", Text("GenreText"));
         Assert.Equal("7", Text("BestScoreText"));
@@ -191,10 +192,10 @@ public class JobTests
     public void MuteTogglesBothSourcesAndTheIcon()
     {
         Do("AudioButton");
-        Assert.True(Find("SoundSource").GetComponent<AudioSource>().mute && Find("MusicSource").GetComponent<AudioSource>().mute);
+        Assert.True(Muted("SoundSource") && Muted("MusicSource"));
         Assert.Equal(1, PlayerPrefs.GetInt("Audio"));
         Do("AudioButton");
-        Assert.False(Find("SoundSource").GetComponent<AudioSource>().mute || Find("MusicSource").GetComponent<AudioSource>().mute);
+        Assert.False(Muted("SoundSource") || Muted("MusicSource"));
         Assert.Equal("SoundOn", Find("AudioIcon").GetComponent<Image>().sprite.name);
     }
 
