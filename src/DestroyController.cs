@@ -49,9 +49,10 @@ public class DestroyController : MonoBehaviour
                     break;
                 case ("Bomb"):
                     {
-                        // A Bomb ends the game one second later, and the tool is disabled at once
+                        // A Bomb ends the game one second later, through the GameManager so that it
+                        // still comes if this object is removed first; the tool is disabled at once
                         // so nothing more is smashed meanwhile.
-                        Invoke("GameOver", 1.0f);
+                        GameManager.Instanse.Invoke("GameOver", 1.0f);
                         GameManager.Instanse.toolController.enabled = false;
                     }
                     break;

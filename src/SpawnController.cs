@@ -26,7 +26,7 @@ public class SpawnController : MonoBehaviour
 
 	private void OnDisable()
 	{
-		StopCoroutine(SpawnLoop());
+		StopAllCoroutines();
 	}
 
 	IEnumerator SpawnLoop()

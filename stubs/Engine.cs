@@ -130,7 +130,7 @@ namespace UnityEngine
             foreach (var b in g.components.OfType<MonoBehaviour>().ToList())
             {
                 if (b.enabled) Send(b, "OnDisable");
-                routines.RemoveAll(r => r.owner == b);
+                StopRoutines(b);
             }
         }
 
@@ -143,7 +143,7 @@ namespace UnityEngine
             Step(r);
         }
 
-        internal static void StopRoutine(IEnumerator it) => routines.RemoveAll(r => r.it == it);
+        internal static void StopRoutines(MonoBehaviour owner) => routines.RemoveAll(r => r.owner == owner);
 
         static void Step(Routine r)
         {

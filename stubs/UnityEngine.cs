@@ -107,7 +107,7 @@ namespace UnityEngine
 
         public void StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
 
-        public void StopCoroutine(IEnumerator routine) => Engine.StopRoutine(routine);
+        public void StopAllCoroutines() => Engine.StopRoutines(this);
     }
 
     public class Transform : Component

@@ -149,6 +149,10 @@ public class JobTests
         Assert.False(Shown("GameOverPanel"));
         Do("wait 0.2");
         Assert.True(Shown("GameOverPanel"));
+        Restart();
+        Throw(Spawn.bomb);
+        Do("wait 4.5", "hit", "wait 1.1");
+        Assert.True(Shown("GameOverPanel"));
     }
 
     [Fact]
