@@ -1,8 +1,8 @@
 /*
- * Stand-in for the Unity engine's types, not the engine itself: the members that src/ calls, as
- * listed in shared/UNITY-API.md, plus GameObject(name), AddComponent and the settable screen size
- * for the host. Audio, animation, particles, GUI, rendering, the browser and Android only keep
- * what they were asked for and write it to the console.
+ * Stand-in for the Unity engine's types, not the engine itself: the members that src/ calls, plus
+ * GameObject(name), AddComponent and the settable screen size for the host. Audio, animation,
+ * particles, GUI, rendering, the browser and Android only keep what they were asked for and write
+ * it to the console.
  */
 using System;
 using System.Collections;
