@@ -40,24 +40,20 @@ public class SpawnController : MonoBehaviour
 				switch (RandomValue(0, 4))
 				{
 					case 0:
-						GameObject _clock = Instantiate(clock);
-						CreateObject(_clock, spawnTransforms.Length - 2);
+						CreateObject(Instantiate(clock), spawnTransforms.Length - 2);
 						break;
 					case 1:
-						GameObject _star = Instantiate(star);
-						CreateObject(_star, spawnTransforms.Length - 2);
+						CreateObject(Instantiate(star), spawnTransforms.Length - 2);
 						break;
 
 					default:
-						GameObject _bomb = Instantiate(bomb);
-						CreateObject(_bomb, spawnTransforms.Length - 2);
+						CreateObject(Instantiate(bomb), spawnTransforms.Length - 2);
 						break;
 				}
 			}
 			else
 			{
-				GameObject _item = Instantiate(items[RandomValue(0, items.Length)]);
-				CreateObject(_item, spawnTransforms.Length);
+				CreateObject(Instantiate(items[RandomValue(0, items.Length)]), spawnTransforms.Length);
 			}
 
 			spawnedCounter++;
@@ -86,15 +82,11 @@ public class SpawnController : MonoBehaviour
 
 	float RandomValue(float minValue, float maxValue)
 	{
-		float rand = Random.Range(minValue, maxValue);
-
-		return rand;
+		return Random.Range(minValue, maxValue);
 	}
 
 	int RandomValue(int minValue, int maxValue)
 	{
-		int rand = Random.Range(minValue, maxValue);
-
-		return rand;
+		return Random.Range(minValue, maxValue);
 	}
 }
