@@ -32,7 +32,7 @@ public class RealTimeCounter : MonoBehaviour
             displayMinutes = Mathf.Floor(timer / 60);
             displaySeconds = Mathf.Floor(timer % 60);
             // For example, 125.7 seconds left shows as 02 : 05.
-            timerText.text = string.Format("{0:00} : {1:00}", displayMinutes, displaySeconds).ToString();
+            timerText.text = string.Format("{0:00} : {1:00}", displayMinutes, displaySeconds);
         }
         else if (timer <= 0.1f)
         {
@@ -50,17 +50,15 @@ public class RealTimeCounter : MonoBehaviour
 
     float CheckDate()
     {
-        currentDate = System.DateTime.Now;
+        currentDate = DateTime.Now;
         // With nothing saved, the fallback tick value lies far in the past, so the timer starts
         // negative and the button is usable at once.
-        string tempString = PlayerPrefs.GetString("LastSavedDate", "1");
-        long tempLong = Convert.ToInt64(tempString);
-        DateTime oldDate = DateTime.FromBinary(tempLong);
+        DateTime oldDate = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("LastSavedDate", "1")));
         return (float)currentDate.Subtract(oldDate).TotalSeconds;
     }
 
     void SavaDate()
     {
-        PlayerPrefs.SetString("LastSavedDate", System.DateTime.Now.ToBinary().ToString());
+        PlayerPrefs.SetString("LastSavedDate", DateTime.Now.ToBinary().ToString());
     }
 }
