@@ -51,7 +51,7 @@ public class AudioController : MonoBehaviour
         {
             soundSource.mute = true;
             musicSource.mute = true;
-            currentImage.sprite = Instance.audioSprites[PlayerPrefs.GetInt("Audio")];
+            currentImage.sprite = audioSprites[PlayerPrefs.GetInt("Audio")];
         }
         musicGenreText.text = musicGenres[soundLength];
         ScoreManager.Instance.InitScore();

@@ -42,12 +42,12 @@ public class DestroyController : MonoBehaviour
             fullItemRB.isKinematic = true;
             switch (gameObject.tag)
             {
-                case ("Clock"):
+                case "Clock":
                     {
                         GameManager.Instanse.timeManager.EnableSlowmotion();
                     }
                     break;
-                case ("Bomb"):
+                case "Bomb":
                     {
                         // A Bomb ends the game one second later, through the GameManager so that it
                         // still comes if this object is removed first; the tool is disabled at once
@@ -56,7 +56,7 @@ public class DestroyController : MonoBehaviour
                         GameManager.Instanse.toolController.enabled = false;
                     }
                     break;
-                case ("Star"):
+                case "Star":
                         MoneyManager.Instance.PlusMoney(10);
                     break;
             }
