@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public static class MainScene
 {
-    public const int ToolCount = 13;
+    const int ToolCount = 13;
 
     static GameObject Obj(string name, GameObject parent = null, bool active = true, string tag = "Untagged")
     {

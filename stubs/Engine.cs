@@ -113,7 +113,7 @@ namespace UnityEngine
         static void Each(string message)
         {
             foreach (var b in Live())
-                if (b.started && b.gameObject.inScene && b.gameObject.activeInHierarchy && b.enabled) Send(b, message);
+                if (b.started && b.gameObject.inScene && b.gameObject.activeInHierarchy) Send(b, message);
         }
 
         internal static void Wake(GameObject g)

@@ -8,7 +8,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 
 namespace UnityEngine
@@ -216,7 +215,6 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public Quaternion rotation = new Quaternion(0, 0, 0, 1);
-        internal float mass = 1f;
         bool kinematic;
 
         public bool isKinematic
@@ -227,7 +225,7 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force)
         {
-            velocity += force * (Time.fixedDeltaTime / mass);
+            velocity += force * Time.fixedDeltaTime;
             Engine.Log($"{gameObject.name}: pushed {force}");
         }
 
