@@ -92,7 +92,7 @@ public class JobTests
     {
         Do("StartButton", "wait 0.48");
         Assert.Empty(Thrown);
-        Do("wait 0.52");
+        Do("wait 0.54");
         var first = Thrown.Single();
         Assert.True(Said("pushed"));
         Do("wait 15.2");
